@@ -31,6 +31,13 @@ static class Game
         Player.Begin(scene);
     }
 
+    public static Site Site()
+    {
+        var site = new Site(port);
+        site.Start();
+        return site;
+    }
+
     public static void RunTo(float time)
     {
         while (UnityEngine.Time.time < time) Player.Frame(0.02f);
