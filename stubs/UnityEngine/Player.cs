@@ -53,14 +53,13 @@ namespace UnityEngine
         {
             Begin(firstScene);
             new Thread(() => { string line; while ((line = Console.ReadLine()) != null) Send(line); }) { IsBackground = true }.Start();
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            var last = 0.0;
+            var last = Time.realtimeSinceStartup;
             var shown = 0;
             while (!quit)
             {
                 Thread.Sleep(20);
-                var now = clock.Elapsed.TotalSeconds;
-                Frame((float)(now - last));
+                var now = Time.realtimeSinceStartup;
+                Frame(now - last);
                 last = now;
                 if (Time.time >= shown + 1 && !quit)
                 {
