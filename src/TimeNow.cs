@@ -33,7 +33,6 @@ public class TimeNow : MonoBehaviour
         
         if(PlayerPrefs.GetFloat("Time") == 0) StartCoroutine(getUser()); 
         StartCoroutine(getTimeS());
-        if(TimeS > 0) PlayerPrefs.SetFloat("Time", (float)TimeS);
         StartCoroutine(getCountD());
     }
  
@@ -133,6 +132,7 @@ public class TimeNow : MonoBehaviour
 		TimeS = 0;
         }
         else TimeS = float.Parse(hs_getTimeS.text, System.Globalization.CultureInfo.InvariantCulture);
+        if(TimeS > 0) PlayerPrefs.SetFloat("Time", (float)TimeS);
 
 
     }

@@ -19,11 +19,11 @@ public class quit : MonoBehaviour {
 	
 
 	void Update () {
-		// The mouse deltas accumulate, so any net movement closes the program.
+		// The mouse deltas accumulate, so any movement on either axis closes the program.
 		rotationX += Input.GetAxis("Mouse X");
 		rotationY += Input.GetAxis("Mouse Y");  
     	
-    	if(rotationX + rotationY != 0) Application.Quit();
+    	if(rotationX != 0 || rotationY != 0) Application.Quit();
     		
 		// Space is excluded here because reclama uses it to open the advert.
 		if(Input.anyKeyDown && !Input.GetKey(KeyCode.Space)) Application.Quit();	

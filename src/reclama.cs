@@ -45,8 +45,8 @@ public class reclama : MonoBehaviour {
 	
 	
 	
-	// Pulls the advert index back to 1 if the server's count drops below it.
-	if(PlayerPrefs.GetFloat("ON") > reclOn_off) PlayerPrefs.SetFloat("ON", 1);
+	// Once the server's count is in, pulls the advert index back to 1 if the count is below it, and reloads its images.
+	if(reclOn_off > 0 && PlayerPrefs.GetFloat("ON") > reclOn_off) {PlayerPrefs.SetFloat("ON", 1); StartCoroutine(getPicton());}
 		
 		
 	TimeRecl += Time.deltaTime;	

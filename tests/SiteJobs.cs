@@ -20,6 +20,7 @@ public class SiteJobs
             Assert.Equal("127.0.0.1", time.Ip);
             Assert.True(DateTime.Now - DateTime.Parse(time.timeN) < TimeSpan.FromMinutes(1));
             Assert.All(site.hits.Values, hits => Assert.True(hits > 0));
+            Assert.Equal(1, PlayerPrefs.GetFloat("Time"));
             Game.RunTo(20);
             Assert.False(Game.Drawn("Copyright"));
             Game.RunTo(25);
@@ -99,6 +100,14 @@ public class SiteJobs
             Game.RunTo(141);
             Game.RunUntil(() => ads.pictures.name == "2.png" && ads.pictures1.name == "2s.png");
             Assert.Equal(2, PlayerPrefs.GetFloat("ON"));
+
+            foreach (var (saved, shown) in new[] { (2, 2), (3, 1) })
+            {
+                Game.Begin("Earth", ("ON", saved));
+                ads = Game.Find<reclama>();
+                Game.RunUntil(() => ads.reclOn_off == 2 && ads.pictures?.name == shown + ".png");
+                Assert.Equal(shown, PlayerPrefs.GetFloat("ON"));
+            }
         }
         finally { site.Stop(); }
 
