@@ -15,14 +15,14 @@ public class SiteJobs
         {
             Game.Begin("Earth");
             var time = Game.Find<TimeNow>();
+            Game.RunTo(20);
+            Assert.False(Game.Drawn("Copyright"));
             Game.RunUntil(() => time.Ip != "");
             Assert.True(time.OnLine);
             Assert.Equal("127.0.0.1", time.Ip);
             Assert.True(DateTime.Now - DateTime.Parse(time.timeN) < TimeSpan.FromMinutes(1));
             Assert.All(site.hits.Values, hits => Assert.True(hits > 0));
             Assert.Equal(1, PlayerPrefs.GetFloat("Time"));
-            Game.RunTo(20);
-            Assert.False(Game.Drawn("Copyright"));
             Game.RunTo(25);
             Assert.True(Game.Drawn("label \"Copyright Example Studio. All rights reserved. www.studio.example\""));
         }
