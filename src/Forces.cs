@@ -27,23 +27,23 @@ void Start () {
  	targ = targ * -1;
  	
  	// Puts target2 at a random height of about ±10000 and target1 at about ±3000.
- 	var rac = 0 - Random.Range(-10000, 10000);
+ 	var height2 = 0 - Random.Range(-10000, 10000);
  	
-    var lk = target2.transform.position;
+    var position2 = target2.position;
     
-	lk.y = rac;
+	position2.y = height2;
 	
-	target2.transform.position = lk;
+	target2.position = position2;
 	
 	
 	
-	var rac2 = 0 - Random.Range(-3000, 3000);
+	var height1 = 0 - Random.Range(-3000, 3000);
  	
-	var lk1 = target1.transform.position;
+	var position1 = target1.position;
     
-	lk1.y = rac2;
+	position1.y = height1;
 	
-	target1.transform.position = lk1;
+	target1.position = position1;
 	
 	
 	}

@@ -15,14 +15,14 @@ public class Loader : MonoBehaviour {
 		if(PlayerPrefs.GetFloat("VersionINT") > 0){} else PlayerPrefs.SetFloat("VersionINT", 5);
 		if(PlayerPrefs.GetFloat("qual") > 0)
 			{
-		 	var dfq = PlayerPrefs.GetFloat("qual");
+		 	var qual = PlayerPrefs.GetFloat("qual");
 			
-			if(dfq == 0)QualitySettings.currentLevel = QualityLevel.Fastest;
-			if(dfq == 1)QualitySettings.currentLevel = QualityLevel.Fast;
-			if(dfq == 2)QualitySettings.currentLevel = QualityLevel.Simple;
-			if(dfq == 3)QualitySettings.currentLevel = QualityLevel.Good;
-			if(dfq == 4)QualitySettings.currentLevel = QualityLevel.Beautiful;
-			if(dfq == 5)QualitySettings.currentLevel = QualityLevel.Fantastic;
+			if(qual == 0)QualitySettings.currentLevel = QualityLevel.Fastest;
+			if(qual == 1)QualitySettings.currentLevel = QualityLevel.Fast;
+			if(qual == 2)QualitySettings.currentLevel = QualityLevel.Simple;
+			if(qual == 3)QualitySettings.currentLevel = QualityLevel.Good;
+			if(qual == 4)QualitySettings.currentLevel = QualityLevel.Beautiful;
+			if(qual == 5)QualitySettings.currentLevel = QualityLevel.Fantastic;
 			}
 	}
 	

@@ -10,9 +10,9 @@ public class vint : MonoBehaviour {
 	
 	// The yaw in degrees tracks vremya directly, scaled by speedVint.
 	float v = (float)(TimeNow.vremya * speedVint);
-    var lete = transform.eulerAngles;
-    lete.y = v; 
-    transform.eulerAngles = lete;
+    var angles = transform.eulerAngles;
+    angles.y = v;
+    transform.eulerAngles = angles;
 
 	
  }
