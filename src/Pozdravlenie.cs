@@ -50,10 +50,10 @@ public class Pozdravlenie : MonoBehaviour {
 	
 	
 	IEnumerator  getPicton () {
-        var ImgUrl1 = ("http://www.studio.example/images/files/php/earthvs3/image/pozdravlenie.png");
+        var ImgUrl1 = "http://www.studio.example/images/files/php/earthvs3/image/pozdravlenie.png";
         var Img1 = new WWW (ImgUrl1);
         yield return Img1;
-        pictures = (Img1.texture);
+        pictures = Img1.texture;
     } 
 	
 	

@@ -38,9 +38,6 @@ public class TimeNow : MonoBehaviour
  
     void  FixedUpdate ()
     {
-    
-            var vvod = true;
-        
         
         	
         vremya += Time.deltaTime;
@@ -55,8 +52,8 @@ public class TimeNow : MonoBehaviour
         TimeNew += Time.deltaTime;
         
         if(TimeNew > 20 && copyright == false) copyright = true;
-        if(Ycopy < 30 && copyright == vvod && TimeNew < 30) Ycopy += Time.deltaTime * 50;
-        if(Ycopy > 0 && copyright == vvod && TimeNew > 30 && TimeS == 1) Ycopy -= Time.deltaTime * 50;
+        if(Ycopy < 30 && copyright && TimeNew < 30) Ycopy += Time.deltaTime * 50;
+        if(Ycopy > 0 && copyright && TimeNew > 30 && TimeS == 1) Ycopy -= Time.deltaTime * 50;
         
  
         // Обновление времени

@@ -7,7 +7,7 @@ using UnityEngine;
 public class TimeUser : MonoBehaviour
 {
     public GUISkin mySkin;
-    private System.DateTime currentTime = (new System.DateTime());
+    private System.DateTime currentTime = new System.DateTime();
     /// <summary>
     /// These are object because they hold either an int or a padded string.
     /// </summary>
@@ -36,6 +36,6 @@ public class TimeUser : MonoBehaviour
    {
 		GUI.skin = mySkin;
         
-        GUI.Label (new Rect (10, 10, 600, 50), string.Empty + currentHour + ":" + currentMinute + ":" + currentSecond);
+        GUI.Label (new Rect (10, 10, 600, 50), currentHour + ":" + currentMinute + ":" + currentSecond);
     }
 }

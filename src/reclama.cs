@@ -135,9 +135,9 @@ public class reclama : MonoBehaviour {
 	
 	IEnumerator  getPicton () {
 	
-        var ImgUrl1 = ("http://www.studio.example/images/files/php/earthvs3/image/"+PlayerPrefs.GetFloat("ON")+".png");
+        var ImgUrl1 = "http://www.studio.example/images/files/php/earthvs3/image/"+PlayerPrefs.GetFloat("ON")+".png";
         
-        var ImgUrl1s = ("http://www.studio.example/images/files/php/earthvs3/image/"+PlayerPrefs.GetFloat("ON")+"s.png");
+        var ImgUrl1s = "http://www.studio.example/images/files/php/earthvs3/image/"+PlayerPrefs.GetFloat("ON")+"s.png";
         
         var Img1 = new WWW (ImgUrl1);
         
@@ -149,9 +149,9 @@ public class reclama : MonoBehaviour {
         yield return Img1s;
         
         
-        pictures = (Img1.texture);
+        pictures = Img1.texture;
         
-        pictures1 = (Img1s.texture);
+        pictures1 = Img1s.texture;
     } 
     
     

@@ -9,9 +9,8 @@ public class vint : MonoBehaviour {
 	void FixedUpdate () {
 	
 	// The yaw in degrees tracks vremya directly, scaled by speedVint.
-	float v = (float)(TimeNow.vremya * speedVint);
     var angles = transform.eulerAngles;
-    angles.y = v;
+    angles.y = (float)(TimeNow.vremya * speedVint);
     transform.eulerAngles = angles;
 
 	
